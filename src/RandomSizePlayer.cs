@@ -1,0 +1,62 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using BepInEx;
+using BepInEx.Configuration;
+using BepInEx.Logging;
+using HarmonyLib;
+using Unity.Netcode;
+using UnityEngine;
+
+namespace RandomSizePlayer;
+
+/// <summary>
+/// The plugin that the loader creates: settings and furniture sizes for the patches.
+/// </summary>
+[BepInPlugin("RandomSizePlayer", "RandomSizePlayer", "1.0.0")]
+public class RandomSizePlayer : BaseUnityPlugin
+{
+    public static RandomSizePlayer Instance;
+    public static new ManualLogSource Logger;
+    public ConfigEntry<float> k1, k2, k3, player_sharpness, c1, c2, c3;
+    public ConfigEntry<bool> change_player_size, player_random, lock_player_portion, hide_your_visor, load_preset;
+    // Sizes are keyed by object name, which stays the same from game to game.
+    readonly Dictionary<string, Vector3> size_original_dict = new(), size_preset_dict = new();
+    string preset_path => Path.Combine(Application.persistentDataPath, "RandomSizePlayer.txt");
+
+    private void Awake()
+    {
+        Instance = this;
+        Logger = base.Logger;
+        k1 = Config.Bind("Player", "width", 1f, "Width");
+        k2 = Config.Bind("Player", "height", 1f, "Height");
+        k3 = Config.Bind("Player", "thickness", 1f, "Thickness");
+        change_player_size = Config.Bind("Player", "change_size", true, "Resize players");
+        player_random = Config.Bind("Player", "random", false, "Random sizes");
+        lock_player_portion = Config.Bind("Player", "lock_proportion", false, "Keep proportions");
+        player_sharpness = Config.Bind("Player", "sharpness", 1f, "Random size spread");
+        c1 = Config.Bind("Furniture", "width", 1f, "Width factor");
+        c2 = Config.Bind("Furniture", "height", 1f, "Height factor");
+        c3 = Config.Bind("Furniture", "thickness", 1f, "Thickness factor");
+        load_preset = Config.Bind("Furniture", "load_preset", true, "Load saved sizes");
+        hide_your_visor = Config.Bind("Other", "hide_visor", false, "Hide your visor");
+        // A saved line holds a name, x, y and z, split by tabs.
+        foreach (string[] f in File.Exists(preset_path) ? File.ReadAllLines(preset_path).Select(l => l.Split('\t')) : [])
+            size_preset_dict[f[0]] = new Vector3(float.Parse(f[1]), float.Parse(f[2]), float.Parse(f[3]));
+        new Harmony("RandomSizePlayer").PatchAll();
+    }
+
+    public void Update_size_original_dict(NetworkObject obj) => size_original_dict.TryAdd(obj.name, obj.transform.localScale);
+
+    public Vector3 Update_size_preset_dict(NetworkObject obj, float k1, float k2, float k3)
+    {
+        Vector3 o = size_original_dict[obj.name];
+        Vector3 preset = size_preset_dict[obj.name] = new Vector3(o.x * k1, o.y * k2, o.z * k3);
+        File.WriteAllLines(preset_path, size_preset_dict.Select(p => $"{p.Key}\t{p.Value.x}\t{p.Value.y}\t{p.Value.z}"));
+        return preset;
+    }
+
+    public bool in_preset_dict(NetworkObject obj) => size_preset_dict.ContainsKey(obj.name);
+
+    public Vector3 get_preset_from_preset_dict(NetworkObject obj) => size_preset_dict[obj.name];
+}
