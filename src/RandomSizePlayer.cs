@@ -24,7 +24,7 @@ public class RandomSizePlayer : BaseUnityPlugin
     readonly Dictionary<string, Vector3> size_original_dict = new(), size_preset_dict = new();
     string preset_path => Path.Combine(Application.persistentDataPath, "RandomSizePlayer.txt");
 
-    private void Awake()
+    void Awake()
     {
         Instance = this;
         Logger = base.Logger;
