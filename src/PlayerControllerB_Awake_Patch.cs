@@ -47,9 +47,9 @@ namespace RandomSizePlayer
                 float r1 = Random.Range(-1f, 1f);
                 float r2 = Random.Range(-1f, 1f);
                 float r3 = Random.Range(-1f, 1f);
-                // A logistic curve of r in [-1, 1], shifted and doubled, gives a width from about
-                // -1.6 to 1.6; r of 0 gives 0. Higher sharpness pushes results toward the ends.
-                k1 = ((1 / (1f + Mathf.Exp(-4 * r1 * RandomSizePlayer.Instance.player_sharpness.Value)) -0.5f) * 2) * 1.6f;
+                // A logistic curve of r in [-1, 1], times 1.6, gives a width strictly between 0 and
+                // 1.6; r of 0 gives 0.8. Higher sharpness pushes results toward the ends.
+                k1 = (1 / (1f + Mathf.Exp(-4 * r1 * RandomSizePlayer.Instance.player_sharpness.Value))) * 1.6f;
                 // A logistic curve of r, times 1.8, gives a height strictly between 0 and 1.8; r
                 // of 0 gives 0.9.
                 k2 = (1 / (1f + Mathf.Exp(-2 * r2 * RandomSizePlayer.Instance.player_sharpness.Value))) * 1.8f;

@@ -35,7 +35,7 @@ public class PluginTests
         // Sharpness 0 puts each axis mid-curve.
         plugin.player_random.Value = true;
         plugin.player_sharpness.Value = 0;
-        Assert.Equal(new Vector3(0, 0.9f, 0.825f), Spawn().transform.localScale);
+        Assert.Equal(new Vector3(0.8f, 0.9f, 0.825f), Spawn().transform.localScale);
         plugin.lock_player_portion.Value = true;
         Assert.Equal(new Vector3(0.9f, 0.9f, 0.9f), Spawn().transform.localScale);
         plugin.change_player_size.Value = false;
