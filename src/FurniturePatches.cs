@@ -15,8 +15,7 @@ namespace RandomSizePlayer
         [HarmonyPrefix]
         private static void prefix(ShipBuildModeManager __instance, Vector3 newPosition, Vector3 newRotation, NetworkObjectReference objectRef, int playerWhoMoved)
         {
-            NetworkManager networkManager = __instance.NetworkManager;
-            if (!networkManager.IsServer)
+            if (!__instance.NetworkManager.IsServer)
             {
                 return;
             }
@@ -28,7 +27,7 @@ namespace RandomSizePlayer
             NetworkObject gameObject;
             // The TryGet result is ignored, so gameObject is used even when the reference did not
             // resolve.
-            objectRef.TryGet(out gameObject, null);
+            objectRef.TryGet(out gameObject);
 
             float k1 = RandomSizePlayer.Instance.c1.Value;
             float k2 = RandomSizePlayer.Instance.c2.Value;
@@ -54,8 +53,7 @@ namespace RandomSizePlayer
         [HarmonyPostfix]
         private static void postfix(StartOfRound __instance)
         {
-            NetworkManager networkManager = __instance.NetworkManager;
-            if (!networkManager.IsServer)
+            if (!__instance.NetworkManager.IsServer)
             {
                 return;
             }

@@ -28,8 +28,7 @@ namespace RandomSizePlayer
             {
                 return;
             }
-            NetworkManager networkManager = __instance.NetworkManager;
-            if (!networkManager.IsServer)
+            if (!__instance.NetworkManager.IsServer)
             {
                 return;
             }
