@@ -1,5 +1,4 @@
 using HarmonyLib;
-using Unity.Netcode;
 using UnityEngine;
 using GameNetcodeStuff;
 
@@ -60,7 +59,6 @@ namespace RandomSizePlayer
                 else
                     __instance.transform.localScale = new Vector3(k1, k2, k3);
             }
-            return;
         }
     }
 }
