@@ -11,7 +11,7 @@ using UnityEngine;
 namespace RandomSizePlayer;
 
 /// <summary>
-/// The plugin that the loader creates: settings and furniture sizes for the patches.
+/// The plugin the loader creates: settings and saved furniture sizes.
 /// </summary>
 [BepInPlugin("RandomSizePlayer", "RandomSizePlayer", "1.0.0")]
 public class RandomSizePlayer : BaseUnityPlugin
@@ -20,7 +20,7 @@ public class RandomSizePlayer : BaseUnityPlugin
     public static new ManualLogSource Logger;
     public ConfigEntry<float> k1, k2, k3, player_sharpness, c1, c2, c3;
     public ConfigEntry<bool> change_player_size, player_random, lock_player_portion, hide_your_visor, load_preset;
-    // Sizes are keyed by object name, which stays the same from game to game.
+    // Keyed by object name, which stays the same from game to game.
     readonly Dictionary<string, Vector3> size_original_dict = new(), size_preset_dict = new();
     string preset_path => Path.Combine(Application.persistentDataPath, "RandomSizePlayer.txt");
 
@@ -40,7 +40,7 @@ public class RandomSizePlayer : BaseUnityPlugin
         c3 = Config.Bind("Furniture", "thickness", 1f, "Thickness factor");
         load_preset = Config.Bind("Furniture", "load_preset", true, "Load saved sizes");
         hide_your_visor = Config.Bind("Other", "hide_visor", false, "Hide your visor");
-        // A saved line holds a name, x, y and z, split by tabs.
+        // A saved line: name, x, y and z, split by tabs.
         foreach (string[] f in File.Exists(preset_path) ? File.ReadAllLines(preset_path).Select(l => l.Split('\t')) : [])
             size_preset_dict[f[0]] = new Vector3(float.Parse(f[1]), float.Parse(f[2]), float.Parse(f[3]));
         new Harmony("RandomSizePlayer").PatchAll();

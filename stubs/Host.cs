@@ -1,4 +1,4 @@
-// Stand-ins for Unity, Unity Netcode, BepInEx and the game: only what the plugin and its host call.
+// Stand-ins for Unity, Unity Netcode, BepInEx and the game.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -34,7 +34,7 @@ namespace UnityEngine
 
     public static class Random { public static float Range(float minInclusive, float maxInclusive) => minInclusive + System.Random.Shared.NextSingle() * (maxInclusive - minInclusive); }
 
-    public static class Application { public static string persistentDataPath = Environment.GetFolderPath(Environment.SpecialFolder.UserProfile); }
+    public static class Application { public static string persistentDataPath = System.IO.Path.GetTempPath(); }
 }
 
 namespace Unity.Netcode
@@ -60,7 +60,7 @@ namespace Unity.Netcode
 
     public struct NetworkObjectReference(NetworkObject obj)
     {
-        public bool TryGet(out NetworkObject networkObject, NetworkManager networkManager = null) => NetworkManager.Singleton.SpawnManager.SpawnedObjects.TryGetValue(obj.NetworkObjectId, out networkObject);
+        public bool TryGet(out NetworkObject networkObject) => NetworkManager.Singleton.SpawnManager.SpawnedObjects.TryGetValue(obj.NetworkObjectId, out networkObject);
     }
 }
 
