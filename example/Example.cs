@@ -7,7 +7,7 @@ using static System.Console;
 
 var plugin = new GameObject("plugin").AddComponent<RandomSizePlayer.RandomSizePlayer>();
 plugin.player_random.Value = true;
-plugin.c2.Value = 1.5f;
+plugin.furniture_height.Value = 1.5f;
 new GameObject("host").AddComponent<NetworkManager>().IsServer = true;
 var table = new GameObject("Table").AddComponent<NetworkObject>();
 var round = new GameObject("round").AddComponent<StartOfRound>();

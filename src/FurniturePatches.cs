@@ -29,14 +29,14 @@ namespace RandomSizePlayer
             // resolve.
             objectRef.TryGet(out gameObject);
 
-            float k1 = RandomSizePlayer.Instance.c1.Value;
-            float k2 = RandomSizePlayer.Instance.c2.Value;
-            float k3 = RandomSizePlayer.Instance.c3.Value;
+            float width = RandomSizePlayer.Instance.furniture_width.Value;
+            float height = RandomSizePlayer.Instance.furniture_height.Value;
+            float thickness = RandomSizePlayer.Instance.furniture_thickness.Value;
 
             // The original size is recorded before the preset is updated, so the first scale stays
             // known.
             RandomSizePlayer.Instance.Update_size_original_dict(gameObject);
-            Vector3 new_scale = RandomSizePlayer.Instance.Update_size_preset_dict(gameObject, k1, k2, k3);
+            Vector3 new_scale = RandomSizePlayer.Instance.Update_size_preset_dict(gameObject, width, height, thickness);
             gameObject.transform.localScale = new_scale;
             RandomSizePlayer.Logger.LogInfo("changed!");
         }

@@ -32,13 +32,13 @@ namespace RandomSizePlayer
                 return;
             }
 
-            float k1 = RandomSizePlayer.Instance.k1.Value;
-            float k2 = RandomSizePlayer.Instance.k2.Value;
-            float k3 = RandomSizePlayer.Instance.k3.Value;
+            float width = RandomSizePlayer.Instance.player_width.Value;
+            float height = RandomSizePlayer.Instance.player_height.Value;
+            float thickness = RandomSizePlayer.Instance.player_thickness.Value;
             if (RandomSizePlayer.Instance.player_random.Value == false)
             {
                 // Fixed mode uses the three configured values directly as the x, y and z scale.
-                __instance.transform.localScale = new Vector3(k1, k2, k3);
+                __instance.transform.localScale = new Vector3(width, height, thickness);
             }
             else
             {
@@ -47,17 +47,17 @@ namespace RandomSizePlayer
                 float r3 = Random.Range(-1f, 1f);
                 // A logistic curve of r in [-1, 1], times 1.6, gives a width strictly between 0 and
                 // 1.6; r of 0 gives 0.8. Higher sharpness pushes results toward the ends.
-                k1 = (1 / (1f + Mathf.Exp(-4 * r1 * RandomSizePlayer.Instance.player_sharpness.Value))) * 1.6f;
+                width = (1 / (1f + Mathf.Exp(-4 * r1 * RandomSizePlayer.Instance.player_sharpness.Value))) * 1.6f;
                 // A logistic curve of r, times 1.8, gives a height strictly between 0 and 1.8; r
                 // of 0 gives 0.9.
-                k2 = (1 / (1f + Mathf.Exp(-2 * r2 * RandomSizePlayer.Instance.player_sharpness.Value))) * 1.8f;
-                k3 = (1 / (1f + Mathf.Exp(-4 * r3 * RandomSizePlayer.Instance.player_sharpness.Value))) * 1.65f;
+                height = (1 / (1f + Mathf.Exp(-2 * r2 * RandomSizePlayer.Instance.player_sharpness.Value))) * 1.8f;
+                thickness = (1 / (1f + Mathf.Exp(-4 * r3 * RandomSizePlayer.Instance.player_sharpness.Value))) * 1.65f;
                 // Locking proportions uses the height value on all three axes, so the player keeps
                 // its shape.
                 if (RandomSizePlayer.Instance.lock_player_portion.Value)
-                    __instance.transform.localScale = new Vector3(k2, k2, k2);
+                    __instance.transform.localScale = new Vector3(height, height, height);
                 else
-                    __instance.transform.localScale = new Vector3(k1, k2, k3);
+                    __instance.transform.localScale = new Vector3(width, height, thickness);
             }
         }
     }

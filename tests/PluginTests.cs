@@ -30,7 +30,7 @@ public class PluginTests
     public void Host_sizes_players_and_all_hide_the_visor()
     {
         plugin.hide_your_visor.Value = true;
-        (plugin.k1.Value, plugin.k2.Value, plugin.k3.Value) = (2, 3, 4);
+        (plugin.player_width.Value, plugin.player_height.Value, plugin.player_thickness.Value) = (2, 3, 4);
         Assert.Equal(new Vector3(2, 3, 4), Spawn().transform.localScale);
         // Sharpness 0 puts each axis mid-curve.
         plugin.player_random.Value = true;
@@ -50,7 +50,7 @@ public class PluginTests
     [Fact]
     public void Host_placement_scales_and_saves_furniture()
     {
-        (plugin.c1.Value, plugin.c2.Value, plugin.c3.Value) = (2, 1, 3);
+        (plugin.furniture_width.Value, plugin.furniture_thickness.Value) = (2, 3);
         NetworkObject chair = new GameObject("Chair").AddComponent<NetworkObject>();
         void Place(int player) => new ShipBuildModeManager().PlaceShipObjectServerRpc(default, default, new(chair), player);
         Place(1);
